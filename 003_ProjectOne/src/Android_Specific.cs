@@ -92,7 +92,7 @@ namespace SkydriveSupport
                         // drive or leading slash.
                         fileName = ZipEntry.CleanName(folder + "\\" + fileName);
                         ZipEntry entry = new ZipEntry(fileName);
-                        entry.DateTime = FileTools.GetLastWriteTime(file).LocalDateTime;
+                        entry.DateTime = FileTools.GetLastWriteTime(fileName).LocalDateTime;
                         zipStream.UseZip64 = UseZip64.Off;
                         zipStream.PutNextEntry(entry);
 

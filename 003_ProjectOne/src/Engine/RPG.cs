@@ -135,6 +135,11 @@ namespace RPG
 		public static bool FileExists(string name) { return Saves.FileExists(name); }
 		public static Stream OpenStreamRead(string name) { return Saves.OpenStreamRead(name); }
 		public static Stream OpenStreamWrite(string name, FileMode mode) { return Saves.OpenStreamWrite(name, mode); }
+		public static Stream CreateFile(string name) { return Saves.CreateFile(name); }
+		public static DateTimeOffset GetLastWriteTime(string name) { return Saves.GetLastWriteTime(name); }
+		public static bool DirectoryExists(string name) { return Saves.DirectoryExists(name); }
+		public static void CreateDirectory(string name) { Saves.CreateDirectory(name); }
+		public static List<string> GetFiles(string path, string pattern) { return new List<string>(Saves.GetFiles(path, pattern)); }
 	}
 
 	public enum TouchMode
@@ -159,6 +164,8 @@ namespace RPG
 		public int input_scale = 10, touch_opacity = 10;
 		public Features features = Features.Menus | Features.MaterialMaps | Features.InitAll;
 		public string language = "en";
+		/// <summary>The player's account id for analytics; empty until the social menu signs in.</summary>
+		public static string user_id = "";
 
 		public static float overscanSizePercent { get { return instance.overscan; } set { instance.overscan = value; } }
 		public static int inputScaleX { get { return instance.input_scale; } set { instance.input_scale = value; } }

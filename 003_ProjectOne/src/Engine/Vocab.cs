@@ -23,6 +23,7 @@ namespace ProjectOne
 			if (language != "en" && File.Exists(path))
 				DataFile.Load(typeof(Vocab), path);
 			TextCache.achi_Desc.Clear();
+			GcmService.language = language;
 		}
 	}
 }
