@@ -57,6 +57,9 @@ void on_populate_social(ThreeNode node){
 
 	addNodeToCurrent(new Node_Menu(Vocab.feedback));
 	last_node_created.on_populate = on_populate_feedbacks;
+
+	addNodeToCurrent(new Node_Menu(Vocab.leaderboard));
+	last_node_created.on_populate = on_populate_classifica;
 	
 	// Chat switches scene through game_temp.next_scene and then leaves the menu. It needs both a
 	// cached online state and a registered account.
@@ -474,6 +477,7 @@ protected int h_drawFeedComplete(ThreeNode node,Point?pos)
 void on_populate_classifica(ThreeNode t)
 {
 	classificaNode = t;
+	current_node = t;
 	addNodeToCurrent(new Node_Menu(Vocab.soc_refresh,aggiorna_classifica));
 	if(classifica_start > 0)
 		addNodeToCurrent(new Node_Menu(Vocab.prevPage,classifica_pagina_precedente));

@@ -21,6 +21,7 @@ namespace ProjectOne
 		protected override void Initialize()
 		{
 			GameState.Initialize(Window);
+			Window.TextInput += (s, e) => Globals.textInput_window.type(e.Character);
 			base.Initialize();
 		}
 

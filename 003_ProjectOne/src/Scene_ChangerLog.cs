@@ -141,7 +141,7 @@ namespace ProjectOne
 
             if (log_window == null && canTransitionToNextScene)
             {
-                if (WebServices.is_online_cached)
+                if (WebServices.isOnline_cached)
                 {
                     create_window(new string[] { "Loading ChangeLog" });
                     download_next_page();

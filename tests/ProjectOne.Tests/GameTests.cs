@@ -33,7 +33,15 @@ namespace ProjectOne.Tests
             Preferences.instance.language = "en";
             Vocab.Load("en");
             Preferences.Save();
+            JalraDex.WebServices.isOnline_cached = false;
             Frames(1);
+            // At the first start the change log, offline, waits for a key, then gives way to the menu.
+            if (Globals.scene is Scene_ChangerLog)
+            {
+                Frames(20);
+                Press(Keys.Enter);
+                Frames(1);
+            }
         }
 
         static void Frames(int n)
@@ -58,7 +66,7 @@ namespace ProjectOne.Tests
 
         static void OpenOptions()
         {
-            Press(Keys.Down, Keys.Enter);
+            Press(Keys.Down, Keys.Down, Keys.Enter);
             Assert.Equal(Vocab.options, Menu.current.name);
         }
 
@@ -66,7 +74,7 @@ namespace ProjectOne.Tests
         public void Start_ShowsTheMainMenu()
         {
             Assert.IsType<Scene_NewInterface>(Globals.scene);
-            Assert.Equal(new[] { Vocab.journal, Vocab.options }, Rows);
+            Assert.Equal(new[] { Vocab.mm_social, Vocab.journal, Vocab.options }, Rows);
             Assert.True(Menu.current.children.All(c => c.children.Count > 0));
         }
 
@@ -137,7 +145,7 @@ namespace ProjectOne.Tests
         public void Achievements_ListsEachWithCompletedOfTotal()
         {
             Globals.game_achieves[2].steps = 5;
-            Press(Keys.Enter, Keys.Enter);
+            Press(Keys.Down, Keys.Enter, Keys.Enter);
             var node = Assert.IsType<Node_Achievement>(Menu.current);
             Assert.Equal(Vocab.sync_achievements, Rows[0]);
             Assert.Equal(new[] { "First Blood", "Explorer", "Polyglot", "Troop Hunter" }, Rows.Skip(1));

@@ -32,6 +32,7 @@ namespace ProjectOne
 	public class Game_Party
 	{
 		public List<Game_Actor> members = new List<Game_Actor>();
+		public List<Game_Actor> actors { get { return members; } }
 		public Dictionary<int, int> items = new Dictionary<int, int>();
 
 		public Game_Party()
@@ -53,6 +54,8 @@ namespace ProjectOne
 	public class Game_Troop
 	{
 		public Troop troop;
+		/// <summary>Set for a battle against a friend.</summary>
+		public static bool is_challenge;
 		public List<Game_EnemyCharacter> members = new List<Game_EnemyCharacter>();
 
 		/// <summary>Troop ids start at 1.</summary>
@@ -78,6 +81,8 @@ namespace ProjectOne
 	public class Game_Temp
 	{
 		public AudioFile map_bgm, map_bgs;
+		/// <summary>The scene asked for when the menu closes.</summary>
+		public string next_scene;
 	}
 
 	public class Game_Player
@@ -93,7 +98,29 @@ namespace ProjectOne
 
 	public class Game_Switches
 	{
-		public bool developer_mode;
+		public bool developer_mode, is_plus_mode_unlocked;
+	}
+
+	public class Game_Map
+	{
+		public Game_Interpreter interpreter = new Game_Interpreter();
+	}
+
+	public class Game_Interpreter
+	{
+		/// <summary>Battle: the troop id (0 keeps the troop set up), the opponent, can escape, can lose.</summary>
+		public void command_301(object[] parameters)
+		{
+			if ((int)parameters[0] > 0)
+				Globals.game_troop.setup((int)parameters[0]);
+			Globals.scene_stack_push(new Scene_Battle());
+		}
+	}
+
+	/// <summary>The texts' settings: the language under test, if any.</summary>
+	public class Game_Strings
+	{
+		public string beta_lang;
 	}
 
 	public class AchievementData : AchievementLocalData

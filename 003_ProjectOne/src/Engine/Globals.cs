@@ -84,12 +84,23 @@ namespace ProjectOne
 		public static Game_Player game_player;
 		public static Game_Switches game_switches;
 		public static Game_Achievements game_achieves;
+		public static Game_Map game_map;
+		public static Game_Strings game_strings = new Game_Strings();
+		public static Net_PublicData net_publicData = new Net_PublicData();
 
 		static List<Scene_Base> scene_stack = new List<Scene_Base>();
 		/// <summary>The scene most recently pushed or uncovered.</summary>
 		public static Scene_Base new_scene;
-		/// <summary>Makes the scene that starts the game when the stack is empty.</summary>
-		public static Func<Scene_Base> first_scene = () => new Scene_NewInterface(Scene_NewInterface.MainMenu());
+		/// <summary>
+		/// Makes the scene that starts the game when the stack is empty: the menu, under the change
+		/// log at the first start.
+		/// </summary>
+		public static Func<Scene_Base> first_scene = () =>
+		{
+			first_scene = () => new Scene_NewInterface(Scene_NewInterface.MainMenu());
+			scene_stack_push(first_scene());
+			return new Scene_ChangerLog();
+		};
 
 		public static Scene_Base scene
 		{
@@ -135,6 +146,9 @@ namespace ProjectOne
 				LoadDatabase();
 				game_options = Game_Options.Load();
 				Log.Init();
+				LoadSaveUtilities.load_party();
+				JalraDex.WebServices.setup_blob(Preferences.username, Preferences.displayname, Preferences.instance.account.slot_id);
+				JalraDex.WebServices.check_online();
 			}
 			reset_resize();
 		}
@@ -154,6 +168,7 @@ namespace ProjectOne
 			game_troop = new Game_Troop();
 			game_player = new Game_Player();
 			game_switches = new Game_Switches();
+			game_map = new Game_Map();
 			game_achieves = Game_Achievements.Load();
 		}
 
@@ -180,7 +195,10 @@ namespace ProjectOne
 				scene_stack_push(first_scene());
 			offlineScheduler.Update();
 			Log.Update();
-			if (!SocialUtilities.UpdateMessage())
+			JalraDex.SmartRequest.Dispatch();
+			if (textInput_window.active)
+				textInput_window.Update();
+			else if (!SocialUtilities.UpdateMessage())
 				scene.Update();
 		}
 
@@ -190,6 +208,7 @@ namespace ProjectOne
 			scene?.Draw();
 			SpriteBatchBegin(DrawContext.Menu, SpriteSortMode.Deferred);
 			SocialUtilities.DrawMessage();
+			textInput_window.Draw();
 			SpriteBatch.End();
 			Log.Draw();
 		}

@@ -46,6 +46,11 @@ namespace ProjectOne
 		}
 
 		/// <summary>True on the frame the command's key goes down.</summary>
+		public bool click(Keys key)
+		{
+			return current.IsKeyDown(key) && previous.IsKeyUp(key);
+		}
+
 		public bool click(Command cmd)
 		{
 			foreach (Keys k in keymap[cmd])

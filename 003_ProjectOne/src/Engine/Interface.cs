@@ -19,10 +19,12 @@ namespace ProjectOne
 		public bool enabled = true, selectable = true, selected, execute_on_select;
 		/// <summary>The row the cursor stands on inside this node.</summary>
 		public int sub_menu_index;
+		/// <summary>Space under the row, in eighths of a row.</summary>
+		public int padding;
 		public Scene_NewInterface.DrawHandler drawer;
 		public Scene_NewInterface.ActionHandler action;
 		/// <summary>Runs when the node is about to be shown, to fill in its rows.</summary>
-		public event Action<ThreeNode> on_populate;
+		public Action<ThreeNode> on_populate;
 
 		public ThreeNode(object value, Scene_NewInterface.DrawHandler draw = null, Scene_NewInterface.ActionHandler action = null)
 		{
@@ -40,7 +42,20 @@ namespace ProjectOne
 			children.Add(node);
 		}
 
-		public void populate() { on_populate?.Invoke(this); }
+		/// <summary>Where the node fills its rows in, makes them again.</summary>
+		public void populate()
+		{
+			if (on_populate == null) return;
+			children.Clear();
+			on_populate(this);
+		}
+
+		public ThreeNode sub_menu_selected_node
+		{
+			get { return children.Count > 0 ? children[Math.Min(sub_menu_index, children.Count - 1)] : null; }
+		}
+
+		public int index_on_parent() { return parent.children.IndexOf(this); }
 
 		public bool can_open { get { return children.Count > 0 || on_populate != null; } }
 
@@ -66,13 +81,14 @@ namespace ProjectOne
 		protected override int draw(ThreeNode node, Point? pos)
 		{
 			if (drawer != null) return drawer(node, pos);
-			if (!pos.HasValue) return LIST_ITEM_HEIGHT;
+			int h = LIST_ITEM_HEIGHT + padding * LIST_ITEM_HEIGHT / 8;
+			if (!pos.HasValue) return h;
 			Point p = pos.Value;
 			smart_window.fontColor = node.enabled ? smart_window.normal_color : Window.disabledFontColor;
 			smart_window.draw_text_now(p.X + 8, p.Y + 4, smart_window.contents.Width - 40, LIST_ITEM_HEIGHT, row_text);
 			if (node.can_open)
 				smart_window.draw_extended_arrow(new Vector2(p.X, p.Y + 4), node.selected ? smart_window.fontColor : Scene_NewInterface.dimColor);
-			return p.Y + LIST_ITEM_HEIGHT;
+			return p.Y + h;
 		}
 
 		protected virtual string row_text { get { return name; } }
@@ -208,9 +224,8 @@ namespace ProjectOne
 			add_child(new Node_Toggle(Vocab.developer_switches, () => Globals.game_switches.developer_mode, b => Globals.game_switches.developer_mode = b));
 			add_child(new Node_Menu(Vocab.battle_tester, (n, i) => scene.call_scene(new Scene_BattleTester())));
 			var log = new Node_Menu(Vocab.game_log);
-			log.on_populate += n =>
+			log.on_populate = n =>
 			{
-				log.clear();
 				foreach (string line in Globals.Log.readDataFromFile())
 					log.add_child(new Node_Menu(line.TrimEnd('\n')) { selectable = false });
 			};
@@ -221,6 +236,7 @@ namespace ProjectOne
 	static class TextCache
 	{
 		public static Dictionary<int, List<string>> achi_Desc = new Dictionary<int, List<string>>();
+		public static Dictionary<Feedback, List<string>> feedbacks = new Dictionary<Feedback, List<string>>();
 	}
 
 	/// <summary>
@@ -234,6 +250,8 @@ namespace ProjectOne
 		public static Color dimColor = Color.Gray;
 
 		public ThreeNode root, current;
+		/// <summary>The procedures started from the menu.</summary>
+		public List<Procedure> procs = new List<Procedure>();
 		public Window_Base smart_window;
 		int first_row;
 
@@ -241,6 +259,7 @@ namespace ProjectOne
 		public static ThreeNode MainMenu()
 		{
 			var root = new ThreeNode("root");
+			root.add_child(new Node_Menu_Social());
 			root.add_child(new Node_Menu_Journal());
 			root.add_child(new Node_Menu_Options());
 			return root;
@@ -262,6 +281,39 @@ namespace ProjectOne
 		}
 
 		public int cursor { get { return current.sub_menu_index; } }
+
+		public ThreeNode current_node { get { return current; } set { open(value); } }
+		public ThreeNode base_node { get { return root; } }
+
+		public int index
+		{
+			get { return cursor; }
+			set
+			{
+				current.sub_menu_index = value;
+				mark_selected();
+			}
+		}
+
+		/// <summary>Makes the node's rows again; a view inside it goes back to the node.</summary>
+		public void repopulate(ThreeNode node)
+		{
+			bool inside = false;
+			for (ThreeNode n = current.parent; n != null; n = n.parent)
+				inside |= n == node;
+			node.populate();
+			foreach (ThreeNode child in node.children.ToList())
+				child.populate();
+			if (inside || current == node)
+				open(node);
+		}
+
+		/// <summary>Leaves the menu.</summary>
+		public void Esci()
+		{
+			onTransitionOutFinished = returnScene;
+			StartTransitionOut();
+		}
 
 		public ThreeNode selected_node { get { return current.children.Count > 0 ? current.children[cursor] : null; } }
 
@@ -298,6 +350,11 @@ namespace ProjectOne
 		{
 			base.Update();
 			Node_Menu.scene = this;
+			if (AccountUtilities.request_global_refresh)
+			{
+				AccountUtilities.request_global_refresh = false;
+				open(current.on_populate == null && current.parent != null ? current.parent : current);
+			}
 			if (Globals.Input.click(Command.DOWN)) move(1);
 			if (Globals.Input.click(Command.UP)) move(-1);
 			if (Globals.Input.click(Command.ACCEPT)) accept();

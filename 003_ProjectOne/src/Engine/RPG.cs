@@ -166,6 +166,18 @@ namespace RPG
 		public string language = "en";
 		/// <summary>The player's account id for analytics; empty until the social menu signs in.</summary>
 		public static string user_id = "";
+		/// <summary>The local account played now; each one keeps its own Options_N.rvdata.</summary>
+		public AccountData account = new AccountData(0);
+		/// <summary>The time of the newest change log note already downloaded.</summary>
+		public static int changeLog_last_timestamp;
+
+		public int changelog_time { get { return changeLog_last_timestamp; } set { changeLog_last_timestamp = value; } }
+		/// <summary>0 when unset, else the language's place in Vocab.language_codes plus one.</summary>
+		[System.Text.Json.Serialization.JsonIgnore]
+		public int favored_language { get { return Array.IndexOf(Vocab.language_codes, language) + 1; } }
+		public static int account_number { get { return instance.account.account_number; } }
+		public static string username { get { return instance.account.username; } }
+		public static string displayname { get { return instance.account.displayname; } }
 
 		public static float overscanSizePercent { get { return instance.overscan; } set { instance.overscan = value; } }
 		public static int inputScaleX { get { return instance.input_scale; } set { instance.input_scale = value; } }
@@ -180,6 +192,7 @@ namespace RPG
 		{
 			using (Stream s = FileTools.OpenStreamWrite(file_name, FileMode.Create))
 				JsonSerializer.Serialize(s, instance, Database.options);
+			AccountUtilities.writePreferences(instance.account);
 		}
 
 		public static void Load()
@@ -188,6 +201,25 @@ namespace RPG
 			if (!FileTools.FileExists(file_name)) return;
 			using (Stream s = FileTools.OpenStreamRead(file_name))
 				instance = JsonSerializer.Deserialize<Preferences>(s, Database.options);
+		}
+	}
+
+	/// <summary>A local account: its server name and password where registered, and its game slot.</summary>
+	public class AccountData
+	{
+		public int account_number, slot_id;
+		public string username = "", displayname = "", password = "";
+		public bool isPlaying = true;
+		[System.Text.Json.Serialization.JsonIgnore]
+		public bool file_exists;
+
+		public AccountData() { }
+
+		public AccountData(int account_number) { this.account_number = account_number; }
+
+		public override string ToString()
+		{
+			return string.Format(Vocab.account_label, account_number, string.IsNullOrEmpty(displayname) ? (file_exists ? Vocab.guest : "-") : displayname);
 		}
 	}
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
 using RPG;
 
 namespace ProjectOne
@@ -102,6 +103,12 @@ namespace ProjectOne
 		}
 
 		/// <summary>The submenu arrow at the right end of the row starting at pos.</summary>
+		/// <summary>The rank badge, 36 wide.</summary>
+		public void draw_rank(int x, int y, int rank)
+		{
+			draw_text_now(x, y + 4, 36, WLH, rank.ToString(), 1);
+		}
+
 		public void draw_extended_arrow(Vector2 pos, Color c)
 		{
 			var keep = fontColor;
@@ -206,11 +213,57 @@ namespace ProjectOne
 		}
 	}
 
-	/// <summary>Text typed by the player, with the on-screen keyboard where it is forced.</summary>
+	/// <summary>
+	/// Text typed by the player, with the on-screen keyboard where it is forced. Ask shows a title
+	/// and takes the window's typed characters; Enter hands the text on, Escape hands on null.
+	/// </summary>
 	public class Window_TextInput
 	{
-		public string text = "";
+		public string text = "", title;
 		public bool virtual_keyboard;
+		Action<string> done;
+		Window_Base window;
+
+		public bool active { get { return done != null; } }
+
+		public void Ask(string title, Action<string> done)
+		{
+			Reset();
+			this.title = title;
+			this.done = done;
+			var s = Globals.screen;
+			window = new Window_Base { rectangle = new Rectangle(s.X + 32, s.Center.Y - 48, s.Width - 64, 2 * Window_Base.WLH + 32), z = 1000 };
+		}
+
+		/// <summary>A character typed in the game's window.</summary>
+		public void type(char c)
+		{
+			if (!active) return;
+			if (c == '\b')
+				text = text.Length > 0 ? text.Substring(0, text.Length - 1) : text;
+			else if (!char.IsControl(c))
+				text += c;
+		}
+
+		public void Update()
+		{
+			Action<string> finished = done;
+			bool enter = Globals.Input.click(Keys.Enter);
+			if (enter || Globals.Input.click(Keys.Escape))
+			{
+				done = null;
+				finished(enter ? text : null);
+			}
+		}
+
+		public void Draw()
+		{
+			if (!active) return;
+			window.Draw();
+			window.fontColor = Window.normalFontColor;
+			window.draw_text_now(0, 0, window.contents.Width, Window_Base.WLH, title);
+			window.draw_text_now(0, Window_Base.WLH, window.contents.Width, Window_Base.WLH, text + "_");
+		}
 
 		public void Reset()
 		{
