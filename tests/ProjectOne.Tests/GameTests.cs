@@ -44,12 +44,12 @@ namespace ProjectOne.Tests
             }
         }
 
-        static void Frames(int n)
+        internal static void Frames(int n)
         {
             for (int i = 0; i < n; i++) Globals.Update(new KeyboardState());
         }
 
-        static void Press(params Keys[] keys)
+        internal static void Press(params Keys[] keys)
         {
             foreach (var k in keys)
             {
@@ -60,9 +60,9 @@ namespace ProjectOne.Tests
 
         static Keys[] Down(int n) => Enumerable.Repeat(Keys.Down, n).ToArray();
 
-        static Scene_NewInterface Menu => (Scene_NewInterface)Globals.scene;
+        internal static Scene_NewInterface Menu => (Scene_NewInterface)Globals.scene;
 
-        static string[] Rows => Menu.current.children.Select(c => c.name).ToArray();
+        internal static string[] Rows => Menu.current.children.Select(c => c.name).ToArray();
 
         static void OpenOptions()
         {

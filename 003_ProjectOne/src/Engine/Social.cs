@@ -168,10 +168,9 @@ namespace ProjectOne
 				return readPreferences(br);
 		}
 
-		/// <summary>Keeps the account played now and plays the given one.</summary>
+		/// <summary>Plays the given account; the one played before was kept at each change.</summary>
 		public static void switch_to(AccountData a)
 		{
-			Preferences.Save();
 			Preferences.instance.account = a;
 			Preferences.Save();
 			WebServices.setup_blob(a.username, a.displayname, a.slot_id);
