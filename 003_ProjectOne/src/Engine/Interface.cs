@@ -327,6 +327,8 @@ namespace ProjectOne
 			node.sub_menu_index = Math.Max(0, Math.Min(node.sub_menu_index, node.children.Count - 1));
 			first_row = 0;
 			mark_selected();
+			if (selected_node != null && !selected_node.selectable)
+				move(1);
 		}
 
 		void mark_selected()
