@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -15,8 +18,48 @@ namespace ProjectOne.Tests
         public GameFixture()
         {
             Environment.SetEnvironmentVariable("EXTERNAL_STORAGE", Storage);
+            RequestsInFlight.Count();
             Globals.Initialize(true);
         }
+    }
+
+    /// <summary>
+    /// The HTTP requests still in flight, counted from the runtime's own diagnostic events, so that a
+    /// test waits for the answers to the requests that it or an earlier test started.
+    /// </summary>
+    class RequestsInFlight : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+    {
+        static int open;
+
+        internal static void Count() { DiagnosticListener.AllListeners.Subscribe(new RequestsInFlight()); }
+
+        /// <summary>
+        /// Waits until no request has been in flight for 100 ms (a request is counted once the runtime
+        /// sends it, a moment after the game asks), then runs a frame to hand the answers to the game.
+        /// </summary>
+        internal static void Wait()
+        {
+            for (int i = 0, quiet = 0; quiet < 10; i++, quiet = Volatile.Read(ref open) > 0 ? 0 : quiet + 1)
+            {
+                Assert.True(i < 1000, "requests still in flight");
+                Thread.Sleep(10);
+            }
+            GameTests.Frames(1);
+        }
+
+        public void OnNext(DiagnosticListener listener)
+        {
+            if (listener.Name == "HttpHandlerDiagnosticListener") listener.Subscribe(this);
+        }
+
+        public void OnNext(KeyValuePair<string, object> e)
+        {
+            if (e.Key == "System.Net.Http.Request") Interlocked.Increment(ref open);
+            else if (e.Key == "System.Net.Http.Response") Interlocked.Decrement(ref open);
+        }
+
+        public void OnError(Exception error) { }
+        public void OnCompleted() { }
     }
 
     [CollectionDefinition("game")]
@@ -33,6 +76,7 @@ namespace ProjectOne.Tests
             Preferences.instance.language = "en";
             Vocab.Load("en");
             Preferences.Save();
+            RequestsInFlight.Wait();
             JalraDex.WebServices.isOnline_cached = false;
             Frames(1);
             // At the first start the change log, offline, waits for a key, then gives way to the menu.

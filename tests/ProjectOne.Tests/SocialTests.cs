@@ -22,6 +22,7 @@ namespace ProjectOne.Tests
 
         public SocialTests(GameFixture f)
         {
+            RequestsInFlight.Wait();
             Constants.current_endpoint = "127.0.0.1:" + Port;
             Globals.clear_stack();
             SocialUtilities.TerminateMessage();
@@ -29,6 +30,7 @@ namespace ProjectOne.Tests
                 AccountUtilities.delete_account(i);
             Preferences.instance.account = new AccountData(0);
             SocialUtilities.clearAccountNetData();
+            WebServices.isOnline_cached = false;
             WebServices.check_online();
             Until(() => WebServices.isOnline_cached);
             Frames(1);
