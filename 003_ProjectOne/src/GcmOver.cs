@@ -143,11 +143,10 @@ namespace ProjectOne
 
             if (msg2 != null)
             {
-                // Groups[1].Captures[0] throws when the "T[...]" marker is absent, so a message
-                // must carry all three T, M and L markers or nothing is shown.
-                var title = Regex.Match(msg2, @"T\[([^\]]+)").Groups[1].Captures[0].Value;
-                var message = Regex.Match(msg2, @"M\[([^\]]+)").Groups[1].Captures[0].Value;
-                var link = Regex.Match(msg2, @"L\[([^\]]+)").Groups[1].Captures[0].Value;
+                // A missing T, M or L marker gives an empty value.
+                var title = Regex.Match(msg2, @"T\[([^\]]+)").Groups[1].Value;
+                var message = Regex.Match(msg2, @"M\[([^\]]+)").Groups[1].Value;
+                var link = Regex.Match(msg2, @"L\[([^\]]+)").Groups[1].Value;
 
                 // An empty message shows neither the dialog nor the notification.
                 if (!string.IsNullOrEmpty(message))
@@ -159,7 +158,7 @@ namespace ProjectOne
 
         private static void createUIAlert(string title, string desc, string link)
         {
-            alert = new AlertDialog.Builder(Microsoft.Xna.Framework.Game.Activity);
+            var alert = new AlertDialog.Builder(Microsoft.Xna.Framework.Game.Activity);
             alert.SetTitle(title);
             alert.SetMessage(desc);
 			alert.SetPositiveButton("Go!", delegate (object senderAlert, DialogClickEventArgs args) 
@@ -203,7 +202,7 @@ namespace ProjectOne
 
             var uri = Android.Net.Uri.Parse(link);
             var intent = new Intent(Intent.ActionView, uri);
-            var pendingIntent = PendingIntent.GetActivity(Microsoft.Xna.Framework.Game.Activity, 0, intent, 0);
+            var pendingIntent = PendingIntent.GetActivity(this, 0, intent, 0);
 
             notification.SetLatestEventInfo(this, title, desc, pendingIntent);
 

@@ -84,8 +84,10 @@ namespace Android.App
     {
         public Intent Intent { get; private set; }
 
+        /// <summary>As on the host, a null context fails.</summary>
         public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, int flags)
         {
+            ArgumentNullException.ThrowIfNull(context);
             return new PendingIntent { Intent = intent };
         }
 

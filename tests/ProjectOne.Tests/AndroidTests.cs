@@ -95,6 +95,13 @@ namespace ProjectOne.Tests
             int shown = AlertDialog.Shown.Count, count = NotificationManager.Posted.Count;
             GcmClient.Push(start.Activity, "Double gold today");
             Assert.Equal((shown, count), (AlertDialog.Shown.Count, NotificationManager.Posted.Count));
+
+            // A message without title or link, while the game's activity is not running, still gives its notification.
+            Game.Activity = null;
+            try { GcmClient.Push(start.Activity, "M[Servers back]"); }
+            finally { Game.Activity = start.Activity; }
+            Assert.Equal(count + 1, NotificationManager.Posted.Count);
+            Assert.Equal(("", "Servers back"), (NotificationManager.Posted.Last().Title, NotificationManager.Posted.Last().Text));
         }
 
         [Fact]

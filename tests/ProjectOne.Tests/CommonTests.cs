@@ -260,6 +260,8 @@ namespace ProjectOne.Tests
         public void RequestInfo_GetsTheResponse()
         {
             Assert.Equal("pong ?x=1", Fetch(0, 5000));
+            // With no timeout set, the request's own Timeout applies.
+            Assert.Equal("pong ?x=1", Fetch(300, 0));
         }
 
         [Fact]

@@ -77,10 +77,9 @@ namespace Common
 
 		public WaitHandle registerTimeoutWait(IAsyncResult asyncResult) {
 			waitHandle = asyncResult.AsyncWaitHandle;
-			// With timeout 0 the wait fires at once and aborts the request; a negative value other
-			// than -1 makes the registration throw. executeOnlyOnce is true, so the abort check
-			// runs a single time.
-			ThreadPool.RegisterWaitForSingleObject (waitHandle, new WaitOrTimerCallback (TimeoutCallback), this, timeout, true);
+			// A timeout of 0, the default, waits for the request's own Timeout; -1 waits
+			// indefinitely. executeOnlyOnce is true, so the abort check runs a single time.
+			ThreadPool.RegisterWaitForSingleObject (waitHandle, new WaitOrTimerCallback (TimeoutCallback), this, timeout != 0 ? timeout : request.Timeout, true);
 			return waitHandle;
 		}
 

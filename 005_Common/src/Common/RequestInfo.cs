@@ -56,9 +56,9 @@ namespace Common
         public WaitHandle registerTimeoutWait(IAsyncResult asyncResult)
         {
             waitHandle = asyncResult.AsyncWaitHandle;
-            // timeout is read at registration, so set it before either Begin call. A value of 0
-            // aborts the request unless it has already completed; -1 waits indefinitely.
-            ThreadPool.RegisterWaitForSingleObject(waitHandle, new WaitOrTimerCallback(TimeoutCallback), this, timeout, true);
+            // timeout is read at registration, so set it before either Begin call. A value of 0,
+            // the default, waits for the request's own Timeout; -1 waits indefinitely.
+            ThreadPool.RegisterWaitForSingleObject(waitHandle, new WaitOrTimerCallback(TimeoutCallback), this, timeout != 0 ? timeout : request.Timeout, true);
             return waitHandle;
         }
 
