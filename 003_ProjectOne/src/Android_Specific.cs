@@ -151,11 +151,12 @@ namespace SkydriveSupport
             {
                 if (zf != null)
                 {
-                    // Setting this before Close makes Close also shut fs, which is not closed
-                    // anywhere else.
+                    // Setting this before Close makes Close also shut fs.
                     zf.IsStreamOwner = true; // Makes close also shut the underlying stream
                     zf.Close(); // Ensure we release resources
                 }
+                else
+                    fs?.Close();
             }
         }
 

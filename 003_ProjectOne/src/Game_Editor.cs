@@ -776,15 +776,12 @@ namespace ProjectOne
         /// </summary>
         public void update()
         {
-            // Scroll, events and parallax advance only while need_refresh is set, and refresh()
-            // clears it right away. The screen updates every call.
+            // A flagged refresh runs first; scroll, events, parallax and the screen update every call.
             if (Globals.game_editor.need_refresh)
-            {
                 refresh();
-                update_scroll();
-                update_events();
-                update_parallax();
-            }
+            update_scroll();
+            update_events();
+            update_parallax();
             screen.update();
         }
 

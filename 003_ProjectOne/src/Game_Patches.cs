@@ -270,9 +270,8 @@ namespace ProjectOne
             switch (vers)
             {
                 case 2197: //patch del 2014/07/15 per salvataggio dei costumi delle classi
-                    // The count comes from the actor table but the values come from the class
-                    // table, so the class table must have at least that many entries.
-                    int array_dim = Globals.game_actors.data.Count();
+                    // One costume for each entry of the class table.
+                    int array_dim = Globals.game_classes.data.Count();
                     bw.Write(array_dim);
                     for (int i = 0; i < array_dim; i++)
                     {

@@ -143,13 +143,13 @@ namespace ProjectOne
 
             if (msg2 != null)
             {
-                // A missing T, M or L marker gives an empty value.
+                // A missing T, M or L marker gives an empty value, and a message must carry all
+                // three or nothing is shown.
                 var title = Regex.Match(msg2, @"T\[([^\]]+)").Groups[1].Value;
                 var message = Regex.Match(msg2, @"M\[([^\]]+)").Groups[1].Value;
                 var link = Regex.Match(msg2, @"L\[([^\]]+)").Groups[1].Value;
 
-                // An empty message shows neither the dialog nor the notification.
-                if (!string.IsNullOrEmpty(message))
+                if (title != "" && message != "" && link != "")
                 {
                     createNotification(title, message, link);
                 }

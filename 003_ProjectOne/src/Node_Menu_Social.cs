@@ -555,7 +555,7 @@ void AddSocialMessages(){
 	addNodeToCurrent(new Node_Menu(Vocab.soc_message_sentence2));
 	addNodeToCurrentAndFinish(new Node_Menu(Vocab.soc_message_sentence3));
 	setCurrentNodeToParent();
-	addNodeToCurrentAndFinish(new Node_Menu(Vocab.soc_manage_messages));
+	addNodeToCurrent(new Node_Menu(Vocab.soc_manage_messages));
 	setCurrentNodeToParent();
 }
 
@@ -680,12 +680,13 @@ internal void on_requestFeedback_list_completed(bool success,ProcedureData data)
 	}
 
 	Globals.Log.log("Feedback Update Success");
+	ThreeNode cursor = scene.current_node;
 	scene.repopulate(feedbackNode);
 	// After a user-started refresh, a cursor that sat one or two levels under the feedback node is
 	// moved to that node's selected child, since the old nodes were replaced.
-	if(!data.ContainsKey("scheduler") && current_node != null && current_node.parent != null && current_node.parent.parent != null){
-		if(current_node.parent.parent == feedbackNode || current_node.parent == feedbackNode){
-			current_node = feedbackNode.sub_menu_selected_node;
+	if(!data.ContainsKey("scheduler") && cursor != null && cursor.parent != null && cursor.parent.parent != null){
+		if(cursor.parent.parent == feedbackNode || cursor.parent == feedbackNode){
+			scene.current_node = feedbackNode.sub_menu_selected_node;
 		}
 	}
 }
@@ -726,6 +727,7 @@ internal void on_requestFeedback_list_completed(bool success,ProcedureData data)
 	/// </summary>
 	internal void on_friendlist_completed(bool success,ProcedureData data)
 {
+	SocialUtilities.waitingWeb = false;
 	if(success)
 	{
 		SocialUtilities.ShowMessage(Vocab.networkSuccess);
@@ -754,6 +756,7 @@ void on_friendRequestSent(bool success,ProcedureData data)
 /// </summary>
 void on_removeOutReq_completed(bool success,ProcedureData data)
 {
+	SocialUtilities.waitingWeb = false;
 	if(success)
 	{
 		SocialUtilities.ShowOperationInProgress();
@@ -777,7 +780,7 @@ void InsertFeedbackText(ThreeNode caller,int index)
 		if(success){
 			Globals.Log.log("Feedback Inviato");
 			// After posting, the list reloads from page 0 with the current sort mode.
-			// nextPageIndex is left unchanged.
+			nextPageIndex = 0;
 			ProcFactory.FeedBack_List_Proc(
 				current_sorting_mode,
 				0,
@@ -839,6 +842,7 @@ void InsertFeedbackText(ThreeNode caller,int index)
 	}
 	void on_sendMessageFriend_completed(bool success,ProcedureData data)
 	{
+		SocialUtilities.waitingWeb = false;
 		if(success){
 			SocialUtilities.ShowMessage(Vocab.networkSuccess);
 		}else{

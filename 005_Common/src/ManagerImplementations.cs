@@ -64,11 +64,8 @@ public class FileManager_IsolatedStorage : FileManager
 
     public override string[] GetSubfolders(string name, bool recursive)
     {
-        string rooted_base = getWinPath(name);
-        string[] dirs_uncut = Directory.GetDirectories(rooted_base, "*");
-        // Strips the base prefix and separators so results are relative to name. For example, base
-        // "a" and "a\b" give "b".
-        string[] dirs = dirs_uncut.Select((s) => { return s.Remove(0, rooted_base.Length).Trim('\\'); }).ToArray();
+        // The store gives the bare names of name's direct subfolders, relative to name.
+        string[] dirs = storage_isolated.GetDirectoryNames(Path.Combine(name, "*"));
         return dirs;
     }
 
@@ -306,7 +303,7 @@ public class FileManager_StorageFolder : FileManager
         string rooted_base = getWinPath(name);
         // Lists every nesting level, not just direct children.
         string[] dirs_uncut = Directory.GetDirectories(rooted_base, "*", SearchOption.AllDirectories);
-        string[] dirs = dirs_uncut.Select((s) => { return s.Remove(0, rooted_base.Length).Trim('\\'); }).ToArray();
+        string[] dirs = dirs_uncut.Select((s) => { return s.Remove(0, rooted_base.Length).Trim('\\', '/'); }).ToArray();
         return dirs;
     }
 
@@ -402,15 +399,16 @@ public class FileManager_StorageFolder : FileManager
     }
     protected override void DirectoryRecursiveActionFiles(string dirname, Action<string> par)
     {
-        foreach (string subFolder in System.IO.Directory.GetDirectories(dirname + "/" + "*"))
-            DirectoryRecursiveActionFiles(dirname + "/" + subFolder, par);
-        foreach (string filename in System.IO.Directory.GetFiles(dirname + "/" + "*"))
-            par(dirname + "/" + filename);
+        // Full paths come back, so they are handed on as they are.
+        foreach (string subFolder in System.IO.Directory.GetDirectories(getWinPath(dirname)))
+            DirectoryRecursiveActionFiles(subFolder, par);
+        foreach (string filename in System.IO.Directory.GetFiles(getWinPath(dirname)))
+            par(filename);
     }
     protected override void DirectoryRecursiveActionDirs(string dirname, Action<string> par)
     {
-        foreach (string subFolder in System.IO.Directory.GetDirectories(dirname + "/" + "*"))
-            par(dirname + "/" + subFolder);
+        foreach (string subFolder in System.IO.Directory.GetDirectories(getWinPath(dirname)))
+            par(subFolder);
     }
 
     public override void DeleteDirectory(string dirname)
@@ -578,6 +576,8 @@ public class ZipManager_SharpZipLib : ZipManager
                 zf.IsStreamOwner = true; // Makes close also shut the underlying stream
                 zf.Close(); // Ensure we release resources
             }
+            else
+                stream?.Close();
         }
     }
 
@@ -625,8 +625,9 @@ public class ZipManager_SharpZipLib : ZipManager
                 {
                     string dirName = Path.GetDirectoryName(entryFileName);
                     string[] split_1 = dirName.Split(new char[] { '/', '\\' }, StringSplitOptions.RemoveEmptyEntries);
+                    // An entry at the archive root has no folder to replace and stays there.
                     entryFileName = Path.Combine(
-                        dirName.Replace(split_1[0], overrideRoot),
+                        split_1.Length == 0 ? dirName : overrideRoot + dirName.Substring(split_1[0].Length),
                         Path.GetFileName(entryFileName));
                 }
 
@@ -660,6 +661,8 @@ public class ZipManager_SharpZipLib : ZipManager
                 zf.IsStreamOwner = true; // Makes close also shut the underlying stream
                 zf.Close(); // Ensure we release resources
             }
+            else
+                zipStream?.Close();
         }
     }
 
@@ -708,7 +711,7 @@ public class ZipManager_SharpZipLib : ZipManager
             // Only the file name is kept, so the entry sits at the archive root.
             filename = ICSharpCode.SharpZipLib.Zip.ZipEntry.CleanName(Path.GetFileName(filename));
             ICSharpCode.SharpZipLib.Zip.ZipEntry entry = new ICSharpCode.SharpZipLib.Zip.ZipEntry(filename);
-            entry.DateTime = fileManager.GetLastWriteTime(zip_filename).LocalDateTime;
+            entry.DateTime = fileManager.GetLastWriteTime(file_name).LocalDateTime;
             // Zip64 extensions are not written, so each entry must fit the classic zip size
             // limits.
             zipStream.UseZip64 = ICSharpCode.SharpZipLib.Zip.UseZip64.Off;
@@ -746,11 +749,13 @@ public class ZipManager_SharpZipLib : ZipManager
         // archive therefore mirrors the relative layout.
         entryName = ICSharpCode.SharpZipLib.Zip.ZipEntry.CleanName(entryName);
         ICSharpCode.SharpZipLib.Zip.ZipEntry entry = new ICSharpCode.SharpZipLib.Zip.ZipEntry(entryName);
-        entry.DateTime = fileManager.GetLastWriteTime(filename).LocalDateTime;
+        // The file is dated and read under its own name with '/' for '\\', so a rooted path keeps
+        // its leading slash.
+        entry.DateTime = fileManager.GetLastWriteTime(filename.Replace('\\', '/')).LocalDateTime;
         zipStream.UseZip64 = ICSharpCode.SharpZipLib.Zip.UseZip64.Off;
         zipStream.PutNextEntry(entry);
 
-        using (Stream fs = fileManager.OpenStreamRead(entryName))
+        using (Stream fs = fileManager.OpenStreamRead(filename.Replace('\\', '/')))
         {
             fs.CopyTo(zipStream);
         }
@@ -870,9 +875,9 @@ public static class CoroutineManager
                     }
                 }
             }
-            else
+            else if (!routine.MoveNext())
             {
-                routine.MoveNext();
+                routinesToRemove.Add(routine);
             }
         }
         CleanUp();
@@ -890,6 +895,7 @@ public static class CoroutineManager
         {
             yield return 0;
             delta = delta - (Common.Time.systemClock.Now.UtcDateTime - lastTime);
+            lastTime = Common.Time.systemClock.Now.UtcDateTime;
         }
         yield break;
     }

@@ -96,12 +96,12 @@ namespace ProjectOne.Tests
             GcmClient.Push(start.Activity, "Double gold today");
             Assert.Equal((shown, count), (AlertDialog.Shown.Count, NotificationManager.Posted.Count));
 
-            // A message without title or link, while the game's activity is not running, still gives its notification.
+            // While the game's activity is not running, the notification is still posted.
             Game.Activity = null;
-            try { GcmClient.Push(start.Activity, "M[Servers back]"); }
+            try { GcmClient.Push(start.Activity, "T[News]M[Servers back]L[http://example.org/]"); }
             finally { Game.Activity = start.Activity; }
             Assert.Equal(count + 1, NotificationManager.Posted.Count);
-            Assert.Equal(("", "Servers back"), (NotificationManager.Posted.Last().Title, NotificationManager.Posted.Last().Text));
+            Assert.Equal(("News", "Servers back"), (NotificationManager.Posted.Last().Title, NotificationManager.Posted.Last().Text));
         }
 
         [Fact]
@@ -141,9 +141,18 @@ namespace ProjectOne.Tests
             GcmClient.Push(start.Activity, "L[http://example.org/] M[Text] and T[Title]");
             Assert.Equal(("Title", "Text"), AlertDialog.Shown.Last());
             int shown = AlertDialog.Shown.Count;
-            GcmClient.Push(start.Activity, "T[Title]M[Text]");
-            GcmClient.Push(start.Activity, "T[Title]M[]L[http://example.org/]");
+            var console = new StringWriter();
+            var output = System.Console.Out;
+            System.Console.SetOut(console);
+            try
+            {
+                GcmClient.Push(start.Activity, "T[Title]M[Text]");
+                GcmClient.Push(start.Activity, "T[Title]M[]L[http://example.org/]");
+            }
+            finally { System.Console.SetOut(output); }
             Assert.Equal(shown, AlertDialog.Shown.Count);
+            // The receiver does not fail on them.
+            Assert.DoesNotContain("E/GcmClient", console.ToString());
         }
 
         [Fact]

@@ -271,6 +271,37 @@ namespace ProjectOne.Tests
         }
     }
 
+    public class CoroutineManagerTests
+    {
+        class Steps : System.Collections.IEnumerator
+        {
+            public int moves;
+            public object Current => null;
+            public bool MoveNext() { return ++moves < 2; }
+            public void Reset() { }
+        }
+
+        [Fact]
+        public void CoroutineManager_PausesForItsTime_AndDropsFinishedRoutines()
+        {
+            Time.systemClock.Update();
+            var pause = CoroutineManager.Pause(0.3f);
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (pause.MoveNext())
+            {
+                Thread.Sleep(20);
+                Time.systemClock.Update();
+            }
+            Assert.InRange(watch.ElapsedMilliseconds, 280, 5000);
+
+            var routine = new Steps();
+            CoroutineManager.Add(routine);
+            for (int i = 0; i < 4; i++)
+                CoroutineManager.Update();
+            Assert.Equal(2, routine.moves);
+        }
+    }
+
     public class FileManagerTests
     {
         static void Exercise(FileManager fm, string root)
@@ -283,6 +314,7 @@ namespace ProjectOne.Tests
             Assert.Equal(3, fm.GetFileSize(root + "/b/three.sav"));
             Assert.Equal(new[] { "one.sav" }, fm.GetFiles(root + "/a", "*.sav"));
             Assert.Equal(2, fm.GetFiles(root + "/a", "*.*").Length);
+            Assert.Equal(new[] { "a", "b" }, fm.GetSubfolders(root, false).OrderBy(d => d));
             fm.RenameFile(root + "/a/one.sav", root + "/a/uno.sav", true);
             Assert.False(fm.FileExists(root + "/a/one.sav"));
             Assert.True(fm.FileExists(root + "/a/uno.sav"));
@@ -316,13 +348,17 @@ namespace ProjectOne.Tests
             using var tmp = new TempFolder();
             var fm = new FileManager_StorageFolder(tmp.Path);
             fm.FileFromStream("pack/x.txt", new MemoryStream(new byte[] { 120 }));
+            fm.FileFromStream("pack/pack/y.txt", new MemoryStream(new byte[] { 121 }));
+            fm.FileFromStream("top.txt", new MemoryStream(new byte[] { 116 }));
             var zip = new ZipManager_SharpZipLib(fm);
-            zip.packFolders("out.zip", new List<string> { "pack" });
-            Assert.Equal(1, zip.getExtractedSize("out.zip", out var content));
-            Assert.Equal(new[] { "pack/x.txt" }, content);
+            zip.packFolders("out.zip", new List<string> { "pack", "top.txt" }, true);
+            Assert.Equal(3, zip.getExtractedSize("out.zip", out var content));
+            Assert.Equal(new[] { "pack/x.txt", "pack/pack/y.txt", "top.txt" }, content);
+            // Only the first folder takes the new root; an entry at the archive's root stays there.
             zip.extractFile("out.zip", "restored", null);
             Assert.Equal(1f, zip.longOperationState);
             Assert.True(fm.FileExists("restored/x.txt"));
+            Assert.True(fm.FileExists("restored/pack/y.txt"));
 
             using (var s = fm.CreateFile("evil.zip"))
             using (var z = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(s))

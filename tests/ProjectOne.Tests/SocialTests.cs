@@ -330,26 +330,35 @@ namespace ProjectOne.Tests
             Choose(Vocab.feedbackArray[1]);
             Until(() => SocialUtilities.feedbackList.Count == 10);
             Assert.Equal("Idea10", SocialUtilities.feedbackList[0].testo);
+            // The view stays on the sort choices, made again.
+            Assert.Equal(new[] { Vocab.feedbackArray[1], Vocab.feedbackArray[2], Vocab.feedbackArray[3] }, Rows);
+            Press(Keys.Escape);
             Assert.Equal(Vocab.feedbackArray[4], Rows.Last());
 
-            // Liking the sixth: its like is kept, and it leads the list by likes.
+            // Liking the sixth: the view stays on it, its like kept, and it leads the list by likes.
             Menu.index = 2 + 5;
             Press(Keys.Enter);
             Choose(Vocab.likeit);
-            Until(() => Rows.Contains(Vocab.feedbackArray[0]));
+            Until(() => !Menu.current.children[1].enabled);
+            Assert.Same(SocialUtilities.feedbackList[5], Menu.current.value);
             Assert.True(SocialUtilities.feedbackList[5].liked);
+            Press(Keys.Escape);
             Choose(Vocab.feedbackArray[0]);
             Choose(Vocab.feedbackArray[3]);
             Until(() => SocialUtilities.feedbackList.Count == 10 && SocialUtilities.feedbackList[0].testo == "Idea5");
             Assert.True(SocialUtilities.feedbackList[0].liked);
             Assert.Equal(0, SocialUtilities.feedbackList[0].like_num);
 
+            Press(Keys.Escape);
             Choose(Vocab.feedbackArray[4]);
             Until(() => SocialUtilities.feedbackList.Count == 11);
 
+            // A new feedback reloads the first page, and the next page follows it.
             Choose(Vocab.crea_feedback);
             Type("More dungeons");
             Until(() => SocialUtilities.feedbackList.Any(f => f.testo == "More dungeons"));
+            Choose(Vocab.feedbackArray[4]);
+            Until(() => SocialUtilities.feedbackList.Count == 12);
         }
 
         [Fact]

@@ -85,13 +85,16 @@ namespace Common
         public virtual void log(string text, Category cat)
         {
 			// Produces entries such as "ERROR: <time UTC> text".
-			if (category_and_date)
-				_buffer.Add(string.Format("{0}: <{1} UTC> {2}",
+			lock (_buffer)
+			{
+				if (category_and_date)
+					_buffer.Add(string.Format("{0}: <{1} UTC> {2}",
                                         cat.ToString().ToUpper(),
-					Time.systemClock.Now.UtcDateTime.ToString(CultureInfo.InvariantCulture),
+						Time.systemClock.Now.UtcDateTime.ToString(CultureInfo.InvariantCulture),
                                         text));
-			else
-				_buffer.Add(string.Format("{0}", text));
+				else
+					_buffer.Add(string.Format("{0}", text));
+			}
 
             // Flushes automatically at 20 entries. Fewer entries stay in memory until Flush,
             // logToFile or Close is called.
@@ -116,14 +119,18 @@ namespace Common
 
         public void logToFile(string text)
         {
-            _buffer.Add(text);
+            lock (_buffer)
+                _buffer.Add(text);
             Flush();
         }
 
         public virtual void Flush()
         {
-            transferDataToFile();
-            _buffer.Clear();
+            lock (_buffer)
+            {
+                transferDataToFile();
+                _buffer.Clear();
+            }
         }
 
         public virtual void transferDataToFile()

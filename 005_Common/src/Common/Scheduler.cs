@@ -81,14 +81,16 @@ namespace Common
 		}
 
 		/// <summary>
-		/// Runs the first task with that name right away, even while paused, without moving it in
-		/// the list.
+		/// Runs the first task with that name right away, even while paused; the list is sorted
+		/// again after it, as its next launch moved.
 		/// </summary>
 		public void Request(string operationName)
 		{
 			ScheduledTask task = tasks.FirstOrDefault (t => t.name == operationName);
-			if (task != null)
+			if (task != null) {
 				task.Execute ();
+				Sort ();
+			}
 		}
 	}	
 }
