@@ -57,8 +57,6 @@ namespace ProjectOne
 			}
 		}
 
-        static AlertDialog.Builder alert;
-
         protected override void OnError(Context context, string errorId)
         {
             Log.Info(MyBroadcastReceiver.TAG, string.Format("error: {0}", errorId));

@@ -744,18 +744,19 @@ public class ZipManager_SharpZipLib : ZipManager
     }
     private void AddFile(ICSharpCode.SharpZipLib.Zip.ZipOutputStream zipStream, string filename)
     {
+        // The file is dated and read under its own name with '/' for '\\', so a rooted path keeps
+        // its leading slash.
+        filename = filename.Replace('\\', '/');
         string entryName = filename;
         // CleanName turns '\' into '/' and drops a leading slash, keeping the folder part. The
         // archive therefore mirrors the relative layout.
         entryName = ICSharpCode.SharpZipLib.Zip.ZipEntry.CleanName(entryName);
         ICSharpCode.SharpZipLib.Zip.ZipEntry entry = new ICSharpCode.SharpZipLib.Zip.ZipEntry(entryName);
-        // The file is dated and read under its own name with '/' for '\\', so a rooted path keeps
-        // its leading slash.
-        entry.DateTime = fileManager.GetLastWriteTime(filename.Replace('\\', '/')).LocalDateTime;
+        entry.DateTime = fileManager.GetLastWriteTime(filename).LocalDateTime;
         zipStream.UseZip64 = ICSharpCode.SharpZipLib.Zip.UseZip64.Off;
         zipStream.PutNextEntry(entry);
 
-        using (Stream fs = fileManager.OpenStreamRead(filename.Replace('\\', '/')))
+        using (Stream fs = fileManager.OpenStreamRead(filename))
         {
             fs.CopyTo(zipStream);
         }
