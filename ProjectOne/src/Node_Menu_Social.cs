@@ -30,9 +30,9 @@ on_populate = on_populate_social;
 /// the addNodeTo* helpers work relative to them.
 /// </summary>
 void on_populate_social(ThreeNode node){
-	// lv1 is true when no username is stored, meaning the player is a guest. Chat and other
+	// is_guest is true when no username is stored, meaning the player is a guest. Chat and other
 	// online-account actions stay disabled for guests.
-	bool lv1 = string.IsNullOrEmpty(RPG.Preferences.username);
+	bool is_guest = string.IsNullOrEmpty(RPG.Preferences.username);
 	last_node_created = null;
 	current_node = this;
 	// A guest with no display name is shown as Guest_N, where N is the local account number. For
@@ -67,7 +67,7 @@ void on_populate_social(ThreeNode node){
 		Globals.game_temp.next_scene = "chat";
 		scene.Esci();
 	}));
-	last_node_created.selectable = last_node_created.enabled = JalraDex.WebServices.isOnline_cached && lv1==false;
+	last_node_created.selectable = last_node_created.enabled = JalraDex.WebServices.isOnline_cached && is_guest==false;
 
 	addNodeToCurrent(new Node_Menu(Vocab.soc_report_problem[0], (node2,index) => {
 		ApplicationUtilities.supportMail();
@@ -156,12 +156,12 @@ void on_populate_game_slots(ThreeNode t)
 /// </summary>
 void generateFriendSubTree(ThreeNode t)
 {
-	bool lv1 = string.IsNullOrEmpty(RPG.Preferences.username);
+	bool is_guest = string.IsNullOrEmpty(RPG.Preferences.username);
 
 	Node_Menu nuova_richiesta = new Node_Menu(Vocab.soc_fri_send_new_request,(p,pp)=>{
 		InsertNameForRequest();
 	});
-	nuova_richiesta.selectable = nuova_richiesta.enabled = JalraDex.WebServices.isOnline_cached && lv1==false;
+	nuova_richiesta.selectable = nuova_richiesta.enabled = JalraDex.WebServices.isOnline_cached && is_guest==false;
 	t.add_child(nuova_richiesta);
 	
 	Node_Menu amici = new Node_Menu(Vocab.soc_friend_list);
@@ -172,9 +172,9 @@ void generateFriendSubTree(ThreeNode t)
 	t = amici;
 	if(SocialUtilities.friendsList.Where(x=>x.type == FriendConnection.ConnectionType.IncomingRequest).ToList().Count >= 1)
 	{
-		Node_Menu requstNodeInBentornato = new Node_Menu(Vocab.soc_fri_INCOMING_REQUESTS,null);
-		requstNodeInBentornato.enabled = requstNodeInBentornato.selectable = false; 
-		t.add_child(requstNodeInBentornato);
+		Node_Menu section_heading = new Node_Menu(Vocab.soc_fri_INCOMING_REQUESTS,null);
+		section_heading.enabled = section_heading.selectable = false; 
+		t.add_child(section_heading);
 	}
 
 	foreach(FriendConnection c in SocialUtilities.friendsList.Where(x=>x.type == FriendConnection.ConnectionType.IncomingRequest)){
@@ -189,9 +189,9 @@ void generateFriendSubTree(ThreeNode t)
 	}
 	if(SocialUtilities.friendsList.Where(x=>x.type == FriendConnection.ConnectionType.Friendship).ToList().Count >= 1)
 	{
-		Node_Menu requstNodeInBentornato = new Node_Menu(Vocab.soc_fri_FRIEND_LIST,null);
-		requstNodeInBentornato.enabled = requstNodeInBentornato.selectable = false; 
-		t.add_child(requstNodeInBentornato);
+		Node_Menu section_heading = new Node_Menu(Vocab.soc_fri_FRIEND_LIST,null);
+		section_heading.enabled = section_heading.selectable = false; 
+		t.add_child(section_heading);
 	}
 	foreach(FriendConnection c in SocialUtilities.friendsList.Where(x=>x.type == FriendConnection.ConnectionType.Friendship)){
 
@@ -208,9 +208,9 @@ void generateFriendSubTree(ThreeNode t)
 	}
 	if(SocialUtilities.friendsList.Where(x=>x.type == FriendConnection.ConnectionType.OutgoingRequest).ToList().Count >= 1)
 	{
-		Node_Menu requstNodeInBentornato = new Node_Menu(Vocab.soc_fri_REQUESTS_SENT,null);
-		requstNodeInBentornato.enabled = requstNodeInBentornato.selectable = false; 
-		t.add_child(requstNodeInBentornato);
+		Node_Menu section_heading = new Node_Menu(Vocab.soc_fri_REQUESTS_SENT,null);
+		section_heading.enabled = section_heading.selectable = false; 
+		t.add_child(section_heading);
 	}
 	foreach(FriendConnection c in SocialUtilities.friendsList.Where(x=>x.type == FriendConnection.ConnectionType.OutgoingRequest)){
 		Node_Menu n = new Node_Menu(c.name,null);
@@ -222,7 +222,7 @@ void generateFriendSubTree(ThreeNode t)
 	// Returns from amici to the node passed in, so unban sits beside the list rather than inside
 	// it.
 	t = t.parent;//amici
-	t.add_child(new Node_Menu(Vocab.soc_fri_unban_user,(p,pp)=>{UnlockUser(p);}){selectable=JalraDex.WebServices.isOnline_cached && lv1==false,enabled=JalraDex.WebServices.isOnline_cached && lv1==false});
+	t.add_child(new Node_Menu(Vocab.soc_fri_unban_user,(p,pp)=>{UnlockUser(p);}){selectable=JalraDex.WebServices.isOnline_cached && is_guest==false,enabled=JalraDex.WebServices.isOnline_cached && is_guest==false});
 }
 
 /// <summary>
@@ -283,14 +283,14 @@ protected int h_drawFriendNameWithRank(ThreeNode node, Point?pos)
 	/// </summary>
 	void on_populate_ActiveAccountSubTree(ThreeNode t)
 {
-	bool lv1 = string.IsNullOrEmpty(RPG.Preferences.username);
+	bool is_guest = string.IsNullOrEmpty(RPG.Preferences.username);
 	Node_Menu register = new Node_Menu(Vocab.soc_register,(p,pp)=>{RegisterAccount(p);});
-	register.enabled = lv1;
-	register.selectable = lv1;
+	register.enabled = is_guest;
+	register.selectable = is_guest;
 	t.add_child(register);
 	Node_Menu link = new Node_Menu(Vocab.soc_link_to_account,(p,pp)=>{RecoverAccount(p);});
-	link.enabled = lv1;
-	link.selectable = lv1;
+	link.enabled = is_guest;
+	link.selectable = is_guest;
 	t.add_child(link);
 	Node_Menu recover = new Node_Menu(Vocab.soc_recover_password,(p,pp)=>{RecoverPass(p);});
 	recover.enabled = JalraDex.WebServices.isOnline_cached;
@@ -306,7 +306,7 @@ protected int h_drawFriendNameWithRank(ThreeNode node, Point?pos)
 protected void setCurrentNodeToParent(){
 	current_node = current_node.parent;
 }
-protected void setLastChidToCurrent(){
+protected void setLastChildToCurrent(){
 	current_node = current_node.children[current_node.children.Count - 1];
 }
 protected void addNodeToCurrentAndBegin(object threeNodeName,Scene_NewInterface.DrawHandler draw)
@@ -321,7 +321,7 @@ protected void addNodeToCurrentAndBegin(object threeNodeName,Scene_NewInterface.
 	{
 		current_node.add_child(threeNode);
 		last_node_created = threeNode;
-		setLastChidToCurrent();
+		setLastChildToCurrent();
 	}
 	protected void addNodeToCurrent(object threeNodeName,Scene_NewInterface.DrawHandler draw)
 	{
@@ -363,16 +363,16 @@ void on_populate_feedbacks(ThreeNode t)
 	Feedback_Scrivi.selectable = Feedback_Scrivi.enabled = JalraDex.WebServices.isOnline_cached;
 	t.add_child(Feedback_Scrivi);
 		
-	Node_Menu sort_by_date = new Node_Menu(Vocab.feedbackArray[0],(Scene_NewInterface.ActionHandler)null);
+	Node_Menu sort_menu = new Node_Menu(Vocab.feedbackArray[0]);
+	sort_menu.selectable = sort_menu.enabled = JalraDex.WebServices.isOnline_cached;
+	t.add_child(sort_menu);
+
+	// Sort options hang under sort_menu. download_feedbackList receives the option's index as
+	// the sort mode.
+	t = sort_menu;
+	Node_Menu sort_by_date = new Node_Menu(Vocab.feedbackArray[1],download_feedbackList);
 	sort_by_date.selectable = sort_by_date.enabled = JalraDex.WebServices.isOnline_cached;
 	t.add_child(sort_by_date);
-
-	// Sort options hang under sort_by_date. download_feedbackList receives the option's index as
-	// the sort mode.
-	t = sort_by_date;
-	Node_Menu sort_by_date_m = new Node_Menu(Vocab.feedbackArray[1],download_feedbackList);
-	sort_by_date_m.selectable = sort_by_date_m.enabled = JalraDex.WebServices.isOnline_cached;
-	t.add_child(sort_by_date_m);
 
 	Node_Menu sort_by_user = new Node_Menu(Vocab.feedbackArray[2],download_feedbackList);
 	sort_by_user.selectable = sort_by_user.enabled = JalraDex.WebServices.isOnline_cached;
@@ -408,10 +408,10 @@ void on_populate_feedbacks(ThreeNode t)
 }
 void on_populate_friendlist(ThreeNode t)
 {
-	bool lv1 = string.IsNullOrEmpty(RPG.Preferences.username);
+	bool is_guest = string.IsNullOrEmpty(RPG.Preferences.username);
 	amiciNode = t;
 	Node_Menu lista_amici = new Node_Menu(Vocab.soc_refresh,friendListUpdate);
-	lista_amici.selectable = lista_amici.enabled = JalraDex.WebServices.isOnline_cached && lv1==false;
+	lista_amici.selectable = lista_amici.enabled = JalraDex.WebServices.isOnline_cached && is_guest==false;
 	t.add_child(lista_amici);
 	generateFriendSubTree(t);
 }
@@ -458,8 +458,7 @@ protected int h_drawFeedComplete(ThreeNode node,Point?pos)
 	
 	Point p = (Point)pos;
 	Feedback fb = (Feedback)node.value;
-	List<string> lines = new List<string>(){fb.testo};
-	lines = TextCache.feedbacks[fb];
+	List<string> lines = TextCache.feedbacks[fb];
 	int line_height = 24;
 	for(int i=0; i < lines.Count; i++){
 		Node_Menu.smart_window.draw_text_now(p.X+0,p.Y+line_height,scene.smart_window.rectangle.Width-34,24,lines[i]);
@@ -484,8 +483,8 @@ void on_populate_classifica(ThreeNode t)
 	if(SocialUtilities.classifica == null)
 		return;
 	foreach(Item_Classifica ic in SocialUtilities.classifica){
-		ThreeNode new_feed = new ThreeNode(ic,h_drawItemClassifica,null);
-		t.add_child(new_feed);
+		ThreeNode classifica_row = new ThreeNode(ic,h_drawItemClassifica,null);
+		t.add_child(classifica_row);
 	}
 	if(SocialUtilities.classifica.Count >= classifica_item_per_page)
 	{
@@ -754,7 +753,7 @@ void on_friendRequestSent(bool success,ProcedureData data)
 /// Shared callback for friend actions: remove, cancel, accept, refuse and ban. On success it
 /// refetches the full friend list.
 /// </summary>
-void on_removeOutReq_completed(bool success,ProcedureData data)
+void on_friendAction_completed(bool success,ProcedureData data)
 {
 	SocialUtilities.waitingWeb = false;
 	if(success)
@@ -817,7 +816,7 @@ void InsertFeedbackText(ThreeNode caller,int index)
 		SocialUtilities.waitingWeb = true;
 		ProcFactory.Friends_DeleteRequest_Proc(
 			p.parent.value.ToString(),
-			on_removeOutReq_completed
+			on_friendAction_completed
 			).run();
 	}
 	void removeFriend(ThreeNode p){
@@ -827,7 +826,7 @@ void InsertFeedbackText(ThreeNode caller,int index)
 		SocialUtilities.waitingWeb = true;
 		ProcFactory.Friends_Remove_Proc(
 			p.parent.value.ToString(),
-			on_removeOutReq_completed).run();
+			on_friendAction_completed).run();
 
 	}
 	void sendMessageFriend(ThreeNode p){
@@ -858,7 +857,7 @@ void refuseAndLockInReq(ThreeNode p)
 		SocialUtilities.ShowOperationInProgress();
 		SocialUtilities.waitingWeb = true;
 	
-		ProcFactory.User_refuseAndLockInReq_Proc(p.parent.value.ToString(),on_removeOutReq_completed).run();
+		ProcFactory.User_refuseAndLockInReq_Proc(p.parent.value.ToString(),on_friendAction_completed).run();
 	}
 	
 	void refuseInReq(ThreeNode p)
@@ -868,7 +867,7 @@ void refuseAndLockInReq(ThreeNode p)
 		SocialUtilities.ShowOperationInProgress();
 		SocialUtilities.waitingWeb = true;
 	
-		ProcFactory.Friends_declina_Proc(p.parent.value.ToString(),on_removeOutReq_completed).run();
+		ProcFactory.Friends_declina_Proc(p.parent.value.ToString(),on_friendAction_completed).run();
 	}
 
 	void acceptInReq(ThreeNode p){
@@ -876,7 +875,7 @@ void refuseAndLockInReq(ThreeNode p)
 			return;
 		SocialUtilities.ShowOperationInProgress();
 		SocialUtilities.waitingWeb = true;
-		ProcFactory.Friends_Accetta_Proc(p.parent.value.ToString(),on_removeOutReq_completed).run();
+		ProcFactory.Friends_Accetta_Proc(p.parent.value.ToString(),on_friendAction_completed).run();
 	}
 	/// <summary>
 	/// Deletes after a two-step confirmation. Only choice 1, the delete button, acts. The cursor is
@@ -945,8 +944,7 @@ void refuseAndLockInReq(ThreeNode p)
 		if(!SocialUtilities.connesso()){return;}
 		
 		if(string.IsNullOrEmpty(RPG.Preferences.username)){
-			string server_name_nb = string.Format("http://{0}/reset_pass.php",RPG.Constants.current_endpoint);
-			ApplicationUtilities.open_http(server_name_nb);
+			ApplicationUtilities.open_http(string.Format("http://{0}/reset_pass.php",RPG.Constants.current_endpoint));
 		}else{
 			SocialUtilities.ShowOperationInProgress();
 			Procedure pr = ProcFactory.User_passReset_Proc(
@@ -1116,8 +1114,7 @@ void refuseAndLockInReq(ThreeNode p)
 				RPG.Preferences.displayname,
 				RPG.Preferences.instance.account.slot_id
 				);
-			string result = (string)data["original_result"];
-			Globals.Log.log(result);
+			Globals.Log.log((string)data["original_result"]);
 			RPG.Preferences.instance.account.isPlaying = true;
 		}
 
