@@ -56,10 +56,9 @@ namespace SkydriveSupport
             var zipStream = new ZipOutputStream(archiveStream);
             zipStream.SetLevel(3); //0-9, 9 being the highest level of compression
 
-            string fileName = file_name;
             // Only the bare file name goes into the entry, so extractFile writes it at the storage
             // root.
-            fileName = ZipEntry.CleanName(Path.GetFileName(fileName));
+            string fileName = ZipEntry.CleanName(Path.GetFileName(file_name));
             ZipEntry entry = new ZipEntry(fileName);
             entry.DateTime = FileTools.GetLastWriteTime(file_name).LocalDateTime;
             zipStream.UseZip64 = UseZip64.Off;
@@ -86,11 +85,10 @@ namespace SkydriveSupport
 
                     foreach (string file in files)
                     {
-                        string fileName = file;
                         // The entry keeps its folder prefix so extraction recreates the folder
                         // layout; CleanName turns backslashes into forward slashes and drops any
                         // drive or leading slash.
-                        fileName = ZipEntry.CleanName(folder + "\\" + fileName);
+                        string fileName = ZipEntry.CleanName(folder + "\\" + file);
                         ZipEntry entry = new ZipEntry(fileName);
                         entry.DateTime = FileTools.GetLastWriteTime(fileName).LocalDateTime;
                         zipStream.UseZip64 = UseZip64.Off;
@@ -130,14 +128,13 @@ namespace SkydriveSupport
 
                     Stream zipStream = zf.GetInputStream(zipEntry);
 
-                    String fullZipToPath = entryFileName;
-                    string directoryName = Path.GetDirectoryName(fullZipToPath);
+                    string directoryName = Path.GetDirectoryName(entryFileName);
                     // A bare file name gives an empty directory name, so no folder is created for
                     // it.
                     if (directoryName.Length > 0 && !FileTools.DirectoryExists(directoryName))
                         FileTools.CreateDirectory(directoryName);
 
-                    using (Stream streamWriter = FileTools.CreateFile(fullZipToPath))
+                    using (Stream streamWriter = FileTools.CreateFile(entryFileName))
                     {
                         zipStream.CopyTo(streamWriter);
                     }

@@ -207,8 +207,7 @@ namespace ProjectOne
                 // Icons 4, 5 and 6 are created with no expiry and stay until an icon_id of 0 is
                 // sent for the same proc and node.
                 bool expires = (icon_id != 4 && icon_id != 5 && icon_id != 6);
-                var note_new = new IconNotification(icon_id, procedure_id, node_id, expires);
-                iconNotifications.Add (note_new);
+                iconNotifications.Add (new IconNotification(icon_id, procedure_id, node_id, expires));
             } else if (note != null)
             {
                 if (icon_id == 0)

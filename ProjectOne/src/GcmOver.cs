@@ -137,15 +137,15 @@ namespace ProjectOne
             }
             // This runs even when the null check above failed, so a null intent or missing extras
             // throws here.
-            var msg2 = intent.Extras.GetString("msg");
+            var msg = intent.Extras.GetString("msg");
 
-            if (msg2 != null)
+            if (msg != null)
             {
                 // A missing T, M or L marker gives an empty value, and a message must carry all
                 // three or nothing is shown.
-                var title = Regex.Match(msg2, @"T\[([^\]]+)").Groups[1].Value;
-                var message = Regex.Match(msg2, @"M\[([^\]]+)").Groups[1].Value;
-                var link = Regex.Match(msg2, @"L\[([^\]]+)").Groups[1].Value;
+                var title = Regex.Match(msg, @"T\[([^\]]+)").Groups[1].Value;
+                var message = Regex.Match(msg, @"M\[([^\]]+)").Groups[1].Value;
+                var link = Regex.Match(msg, @"L\[([^\]]+)").Groups[1].Value;
 
                 if (title != "" && message != "" && link != "")
                 {
@@ -172,7 +172,7 @@ namespace ProjectOne
 			alert.SetNegativeButton("Close", delegate (object senderAlert, DialogClickEventArgs args) {
 			});
 
-			((Activity)Microsoft.Xna.Framework.Game.Activity).RunOnUiThread(() => {
+			Microsoft.Xna.Framework.Game.Activity.RunOnUiThread(() => {
 				alert.Show();
 			});
         }
@@ -189,7 +189,7 @@ namespace ProjectOne
             {
             }
 
-            var context = this.GetSystemService(Context.NotificationService) as NotificationManager;
+            var notificationManager = this.GetSystemService(Context.NotificationService) as NotificationManager;
 
             // Uses the older Notification constructor and SetLatestEventInfo, which newer Android
             // versions drop.
@@ -205,7 +205,7 @@ namespace ProjectOne
             notification.SetLatestEventInfo(this, title, desc, pendingIntent);
 
             // Send the notification.
-            context.Notify(1, notification);
+            notificationManager.Notify(1, notification);
         }
     }
 }

@@ -48,14 +48,14 @@ namespace ProjectOne
 
         }
 
-        public override void OnAdFailedToLoad(LoadAdError errorCode)
+        public override void OnAdFailedToLoad(LoadAdError error)
         {
 
-            base.OnAdFailedToLoad(errorCode);
+            base.OnAdFailedToLoad(error);
 
             // The error is logged before the provider is told, so the cause is recorded even if
             // the provider's handler throws.
-            Common.MyDebug.WriteLine(errorCode.ToString());
+            Common.MyDebug.WriteLine(error.ToString());
 
             provider.interstitial_FailedToReceiveAd();
 

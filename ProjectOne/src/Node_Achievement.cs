@@ -24,16 +24,16 @@ namespace ProjectOne
                 if (item.steps_max == 0) continue;
                 bool comp = item.steps == item.steps_max;
 
-                Node_Icon node_id = new Node_Icon(item.id - 1 + (comp? 0 : 80), item.name, null);
-                node_id.disabled_text_transparent = true;
-                node_id.icon_file_name = "achievements";
-                node_id.ww = node_id.hh = 32;
-                add_child(node_id);
-                node_id.enabled = comp;
+                Node_Icon icon_node = new Node_Icon(item.id - 1 + (comp? 0 : 80), item.name, null);
+                icon_node.disabled_text_transparent = true;
+                icon_node.icon_file_name = "achievements";
+                icon_node.ww = icon_node.hh = 32;
+                add_child(icon_node);
+                icon_node.enabled = comp;
 
                 ThreeNode desc = new ThreeNode(item, draw_description, null);
                 desc.selectable = false;
-                node_id.add_child(desc);
+                icon_node.add_child(desc);
             }
             maxValue = Globals.game_achieves.Count;
             current = Globals.game_achieves.CompletedCount;

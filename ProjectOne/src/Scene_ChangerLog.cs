@@ -209,8 +209,8 @@ namespace ProjectOne
 
             content.Add(current.time.ToShortDateString());
             // Both a real newline and the two-character text "/n" start a new line.
-            var nuwLines = current.content.Split(new string[] { "\n", "/n" }, StringSplitOptions.None).ToList();
-            var lines = Game_Message.Fit_text_to_width(log_window.contents.Width, nuwLines);
+            var newLines = current.content.Split(new string[] { "\n", "/n" }, StringSplitOptions.None).ToList();
+            var lines = Game_Message.Fit_text_to_width(log_window.contents.Width, newLines);
 
             content.AddRange(lines);
             create_window(content.ToArray());

@@ -20,10 +20,10 @@ namespace ProjectOne
 		    base.Draw();
 		    // Each field is offset by half a line height in both directions, e.g. with WLH 24 the
 		    // name starts at x 16, y 12.
-		    draw_actor_name((Game_Battler) actor, 4 + WLH / 2, WLH / 2);
+		    draw_actor_name(actor, 4 + WLH / 2, WLH / 2);
 		    draw_actor_level(actor, 140 + WLH / 2, WLH / 2);
-		    draw_actor_hp((Game_Battler) actor, 240 + WLH / 2, WLH / 2);
-		    draw_actor_mp((Game_Battler) actor, 392 + WLH / 2, WLH / 2);
+		    draw_actor_hp(actor, 240 + WLH / 2, WLH / 2);
+		    draw_actor_mp(actor, 392 + WLH / 2, WLH / 2);
 		}
 
 	}
