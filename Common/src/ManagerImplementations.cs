@@ -28,8 +28,7 @@ public class FileManager_IsolatedStorage : FileManager
     public override Stream OpenStreamRead(string name)
     {
         // FileShare.None keeps other streams from opening the same file while this one is open.
-        Stream stream = new IsolatedStorageFileStream(name, FileMode.Open, FileAccess.Read, FileShare.None, storage_isolated);
-        return stream;
+        return new IsolatedStorageFileStream(name, FileMode.Open, FileAccess.Read, FileShare.None, storage_isolated);
     }
 
     public override Stream OpenStreamWrite(string name, FileMode mode)
@@ -40,8 +39,7 @@ public class FileManager_IsolatedStorage : FileManager
             storage_isolated.CreateDirectory(Path.GetDirectoryName(name));
         }
 
-        Stream stream = new IsolatedStorageFileStream(name, mode, FileAccess.Write, FileShare.None, storage_isolated);
-        return stream;
+        return new IsolatedStorageFileStream(name, mode, FileAccess.Write, FileShare.None, storage_isolated);
     }
 
     public override string[] GetDirs(string name)
@@ -55,9 +53,9 @@ public class FileManager_IsolatedStorage : FileManager
         name = name.Replace('/', '\\');
         using (System.IO.Stream stream = this.CreateFile(name))
         {
-            using (System.IO.StreamWriter writter = new System.IO.StreamWriter(stream))
+            using (System.IO.StreamWriter writer = new System.IO.StreamWriter(stream))
             {
-                writter.Write(sb);
+                writer.Write(sb);
             }
         }
     }
@@ -65,8 +63,7 @@ public class FileManager_IsolatedStorage : FileManager
     public override string[] GetSubfolders(string name, bool recursive)
     {
         // The store gives the bare names of name's direct subfolders, relative to name.
-        string[] dirs = storage_isolated.GetDirectoryNames(Path.Combine(name, "*"));
-        return dirs;
+        return storage_isolated.GetDirectoryNames(Path.Combine(name, "*"));
     }
 
     public override string[] GetFiles(string path, string pattern)
@@ -142,13 +139,13 @@ public class FileManager_IsolatedStorage : FileManager
         }
         else
             names = storage_isolated.GetDirectoryNames();
-        foreach (string filename in names)
+        foreach (string subFolder in names)
         {
             if (dirname == "." || dirname == "")
-                DirectoryRecursiveActionDirs(filename, par);
+                DirectoryRecursiveActionDirs(subFolder, par);
             else
-                DirectoryRecursiveActionDirs(dirname + "/" + filename, par);
-            par(dirname + "/" + filename);
+                DirectoryRecursiveActionDirs(dirname + "/" + subFolder, par);
+            par(dirname + "/" + subFolder);
         }
     }
 
@@ -265,8 +262,7 @@ public class FileManager_StorageFolder : FileManager
 
     public override Stream OpenStreamRead(string name)
     {
-        Stream stream = File.OpenRead(getWinPath(name));
-        return stream;
+        return File.OpenRead(getWinPath(name));
     }
 
     public override Stream OpenStreamWrite(string relative_name, FileMode mode)
@@ -303,8 +299,7 @@ public class FileManager_StorageFolder : FileManager
         string rooted_base = getWinPath(name);
         // Lists every nesting level, not just direct children.
         string[] dirs_uncut = Directory.GetDirectories(rooted_base, "*", SearchOption.AllDirectories);
-        string[] dirs = dirs_uncut.Select((s) => { return s.Remove(0, rooted_base.Length).Trim('\\', '/'); }).ToArray();
-        return dirs;
+        return dirs_uncut.Select((s) => { return s.Remove(0, rooted_base.Length).Trim('\\', '/'); }).ToArray();
     }
 
     public override string[] GetFiles(string path, string pattern)
@@ -450,10 +445,8 @@ public class FileManager_StorageFolder : FileManager
             initialize();
         if (!DirectoryExists(Path.GetDirectoryName(entryFileName)))
             CreateDirectory(Path.GetDirectoryName(entryFileName));
-        string S_Path = getWinPath(entryFileName);
         // File.Create replaces an existing file. 4096 is the buffer size.
-        var f = File.Create(S_Path, 4096);
-        return f;
+        return File.Create(getWinPath(entryFileName), 4096);
     }
 
     public override void CopyFile(string source, string target)
@@ -624,10 +617,10 @@ public class ZipManager_SharpZipLib : ZipManager
                 if (overrideRoot != null)
                 {
                     string dirName = Path.GetDirectoryName(entryFileName);
-                    string[] split_1 = dirName.Split(new char[] { '/', '\\' }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] dirParts = dirName.Split(new char[] { '/', '\\' }, StringSplitOptions.RemoveEmptyEntries);
                     // An entry at the archive root has no folder to replace and stays there.
                     entryFileName = Path.Combine(
-                        split_1.Length == 0 ? dirName : overrideRoot + dirName.Substring(split_1[0].Length),
+                        dirParts.Length == 0 ? dirName : overrideRoot + dirName.Substring(dirParts[0].Length),
                         Path.GetFileName(entryFileName));
                 }
 
@@ -707,9 +700,8 @@ public class ZipManager_SharpZipLib : ZipManager
         {
             ICSharpCode.SharpZipLib.Zip.ZipOutputStream zipStream = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(stream);
             zipStream.SetLevel(3); //0-9, 9 being the highest level of compression
-            string filename = file_name;
             // Only the file name is kept, so the entry sits at the archive root.
-            filename = ICSharpCode.SharpZipLib.Zip.ZipEntry.CleanName(Path.GetFileName(filename));
+            string filename = ICSharpCode.SharpZipLib.Zip.ZipEntry.CleanName(Path.GetFileName(file_name));
             ICSharpCode.SharpZipLib.Zip.ZipEntry entry = new ICSharpCode.SharpZipLib.Zip.ZipEntry(filename);
             entry.DateTime = fileManager.GetLastWriteTime(file_name).LocalDateTime;
             // Zip64 extensions are not written, so each entry must fit the classic zip size
@@ -747,10 +739,9 @@ public class ZipManager_SharpZipLib : ZipManager
         // The file is dated and read under its own name with '/' for '\\', so a rooted path keeps
         // its leading slash.
         filename = filename.Replace('\\', '/');
-        string entryName = filename;
         // CleanName turns '\' into '/' and drops a leading slash, keeping the folder part. The
         // archive therefore mirrors the relative layout.
-        entryName = ICSharpCode.SharpZipLib.Zip.ZipEntry.CleanName(entryName);
+        string entryName = ICSharpCode.SharpZipLib.Zip.ZipEntry.CleanName(filename);
         ICSharpCode.SharpZipLib.Zip.ZipEntry entry = new ICSharpCode.SharpZipLib.Zip.ZipEntry(entryName);
         entry.DateTime = fileManager.GetLastWriteTime(filename).LocalDateTime;
         zipStream.UseZip64 = ICSharpCode.SharpZipLib.Zip.UseZip64.Off;
@@ -806,10 +797,8 @@ public static class SystemPaths
     // </returns>
     public static string UserDataFolder(string gameName, bool d2)
     {
-        string s = "";
         // For example, game "G" gives <external storage>/Data/G/Saves.
-        s = Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "Data", gameName, "Saves");
-        return s;
+        return Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "Data", gameName, "Saves");
     }
 
     // <summary> The path to the settings folder
@@ -819,9 +808,7 @@ public static class SystemPaths
     // </returns>
     public static string ApplicationSupportFolder(string gameName, bool d2)
     {
-        string s = "";
-        s = Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "Data", gameName, "Data");
-        return s;
+        return Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "Data", gameName, "Data");
     }
 
     // <summary> The path to the cache folder
@@ -831,15 +818,12 @@ public static class SystemPaths
     // </returns>
     public static string CacheFolder(string gameName, bool d2)
     {
-        string s = "";
-        s = string.Format("/sdcard/Data/{0}/Data", gameName);
-        return s;
+        return string.Format("/sdcard/Data/{0}/Data", gameName);
     }
 
     public static string ApplicationGroupFolder(string shared_group_name, string subfolder)
     {
-        string s = "";
-        return s;
+        return "";
 
     }
 }
