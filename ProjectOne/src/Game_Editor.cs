@@ -89,7 +89,7 @@ namespace ProjectOne
             passages = Globals.data_system.passages[Math.Max(pass_type_index - 1, 0)];
         }
 
-        private void choosePassagesEBasedOnMapId(  )
+        private void choosePassagesBasedOnMapId(  )
         {
             int index = 0;
             if (map_id >= 151)
@@ -302,14 +302,14 @@ namespace ProjectOne
                 if (Globals.game_party.hunting)
                     return 0.5f;
 
-                int l1 = Globals.game_variables.expected_level_for_battles;
-                float l2 = Globals.game_party.avg_level;
-                if (l2 > l1)
+                int expected_level = Globals.game_variables.expected_level_for_battles;
+                float party_level = Globals.game_party.avg_level;
+                if (party_level > expected_level)
                 {
-                    return Math.Min(1f + ((l2-l1) * 0.25f), 2f) + (Globals.game_party.hiding ? 0.5f : 0f);
+                    return Math.Min(1f + ((party_level-expected_level) * 0.25f), 2f) + (Globals.game_party.hiding ? 0.5f : 0f);
                 }
 
-                return Math.Max(1f - ((l1 - l2) * 0.25f), 0.5f) + (Globals.game_party.hiding ? 0.5f : 0f);
+                return Math.Max(1f - ((expected_level - party_level) * 0.25f), 0.5f) + (Globals.game_party.hiding ? 0.5f : 0f);
             }
         }
 
@@ -914,8 +914,7 @@ namespace ProjectOne
                 show_text = new EventCommand();
                 show_text.code = 402;
                 show_text.indent = 0;
-                int i2 = i;
-                show_text.parameters = new object[1] { i2 };
+                show_text.parameters = new object[1] { i };
                 eventcommands.Add(show_text);
 
                 show_text = new EventCommand();

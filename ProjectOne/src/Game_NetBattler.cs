@@ -209,10 +209,10 @@ namespace ProjectOne
 
             // State chances scale by critical_mult / evasion_div, for example 2 / 1 doubles and 1
             // / 2 halves. evasion_div must be non-zero by this point.
-            var state_set = attacker.plus_state_set.CountEach (1.0f * critical_mult / evasion_div);
-            var _state_set = attacker.minus_state_set.CountEach (1.0f * critical_mult / evasion_div);
+            var plus_states = attacker.plus_state_set.CountEach (1.0f * critical_mult / evasion_div);
+            var minus_states = attacker.minus_state_set.CountEach (1.0f * critical_mult / evasion_div);
 
-            apply_state_changes (state_set, _state_set, attacker);
+            apply_state_changes (plus_states, minus_states, attacker);
         }
 
         /// <summary>
@@ -236,10 +236,10 @@ namespace ProjectOne
             make_obj_absorb_effect (user, skill);
             execute_damage (user);
 
-            var state_set = ((UsableItem)skill).plus_state_set.CountEach (1.0f * critical_mult / evasion_div);
-            var _state_set = ((UsableItem)skill).minus_state_set.CountEach (1.0f * critical_mult / evasion_div);
+            var plus_states = ((UsableItem)skill).plus_state_set.CountEach (1.0f * critical_mult / evasion_div);
+            var minus_states = ((UsableItem)skill).minus_state_set.CountEach (1.0f * critical_mult / evasion_div);
 
-            apply_state_changes (state_set, _state_set, user);
+            apply_state_changes (plus_states, minus_states, user);
         }
 
         /// <summary>

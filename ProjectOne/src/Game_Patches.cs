@@ -43,7 +43,7 @@ namespace ProjectOne
             while (br.BaseStream.Position < br.BaseStream.Length - 1)
             {
                 chunk_id = br.ReadInt32();
-                int nextchunkstart = br.ReadInt32();
+                int chunk_length = br.ReadInt32();
 
                 // Payload start; the jump below is measured from here, so a handler that reads too
                 // little or too much is corrected before the next header.
@@ -51,10 +51,10 @@ namespace ProjectOne
 
                 if (known_patches.Contains(chunk_id))
                 {
-                    version_specific_reading(chunk_id, br, nextchunkstart);
+                    version_specific_reading(chunk_id, br, chunk_length);
                 }
                 else if (chunk_id >= 2000 && chunk_id <= 3000)
-                    vocab_patch_unknown[chunk_id] = br.ReadBytes(nextchunkstart);
+                    vocab_patch_unknown[chunk_id] = br.ReadBytes(chunk_length);
                 else
                 {
                     // Any id outside 2000..3000 ends the chunk list; the rest of the stream is
@@ -64,7 +64,7 @@ namespace ProjectOne
 
                 // Clamped to the last byte so a length past the end cannot move the stream beyond
                 // it; at that point the loop condition stops the reading.
-                br.BaseStream.Position = Math.Min(startPosition + nextchunkstart, br.BaseStream.Length - 1);
+                br.BaseStream.Position = Math.Min(startPosition + chunk_length, br.BaseStream.Length - 1);
             }
 
             // Holds the id of the last header read, which can be the id of the chunk that stopped
